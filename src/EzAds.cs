@@ -160,7 +160,7 @@ namespace Dalralia.Ads
                 // Cached on the first read. Edits to fields of the same object are seen, but a
                 // later replacement of AdsSettings.Instance.adMobSettings is not.
                 if (_adMobSettings == null) {
-                    _adMobSettings = Internal.AdsSettings.Instance.adMobSettings;
+                    _adMobSettings = AdsSettings.Instance.adMobSettings;
                 }
                 return _adMobSettings;
             }
